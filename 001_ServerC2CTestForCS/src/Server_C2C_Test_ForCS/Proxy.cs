@@ -1,0 +1,162 @@
+using Nettention.Proud;
+using Poketmon;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Server_C2C_Test_ForCS
+{
+    /// <summary>
+    /// Sending side of the peer messages. Each method writes its RmiID first and then its arguments
+    /// in order, and the Stub reads them back in that same order, so the IDs and argument order
+    /// must stay in step with the Stub's switch cases.
+    /// </summary>
+    class Proxy : RmiProxy
+	{
+		private const string RmiName_qoo = "qoo";
+		private const string RmiName_P2PFirstSync = "P2PFirstSync";
+		private const string RmiName_P2PSurrender = "P2PSurrender";
+		private const string RmiName_P2PBehaviour = "P2PBehaviour";
+		private const string RmiName_P2PWin = "P2PWin";
+		private const string RmiName_P2PLose = "P2PLose";
+		private const string RmiName_P2PDraw = "P2PDraw";
+		private const string RmiName_First = "qoo";
+		public bool qoo(HostID remote, RmiContext rmiContext, string test)
+		{
+			Message msg = new Message();
+            // Packet mode is taken from the core so the message is framed the way this host's core
+            // is set up.
+            msg.SimplePacketMode = base.core.IsSimplePacketMode();
+			// The ID is always the first thing in the message, because the receiver switches on it
+			// before reading anything else. 7001 to 7007 here must match the Stub's cases.
+			RmiID RmiID = (RmiID)7001;
+			msg.Write(RmiID);
+			Marshaler.Write(msg, test);
+			// The single-remote overload wraps the host in a one-element array and goes through
+			// the same RmiSend path as the multi-remote overload. The result is RmiSend's return
+			// value.
+			return RmiSend(new HostID[1] { remote }, rmiContext, msg, RmiName_qoo, RmiID);
+		}
+		public bool qoo(HostID[] remotes, RmiContext rmiContext, string test)
+		{
+			Message msg = new Message();
+            msg.SimplePacketMode = base.core.IsSimplePacketMode();
+			RmiID RmiID = (RmiID)7001;
+			msg.Write(RmiID);
+		    Marshaler.Write(msg, test);
+			return RmiSend(remotes, rmiContext, msg, RmiName_qoo, RmiID);
+		}
+
+		/// <summary>
+		/// The team list is written with MarshalerCS, and the Stub reads it with MarshalerCS.Read
+		/// into the same type, so both sides must agree on its layout.
+		/// </summary>
+		public bool P2PFirstSync(HostID remote, RmiContext rmiContext, List<Poketmon.Poketmon> lsPoket)
+		{
+			Message msg = new Message();
+            msg.SimplePacketMode = base.core.IsSimplePacketMode();
+			RmiID RmiID = (RmiID)7002;
+			msg.Write(RmiID);
+			MarshalerCS.Write(msg, lsPoket);
+			return RmiSend(new HostID[1] { remote }, rmiContext, msg, RmiName_P2PFirstSync, RmiID);
+		}
+		public bool P2PFirstSync(HostID[] remotes, RmiContext rmiContext, List<Poketmon.Poketmon> lsPoket)
+		{
+			Message msg = new Message();
+            msg.SimplePacketMode = base.core.IsSimplePacketMode();
+			RmiID RmiID = (RmiID)7002;
+			msg.Write(RmiID);
+			MarshalerCS.Write(msg, lsPoket);
+			return RmiSend(remotes, rmiContext, msg, RmiName_P2PFirstSync, RmiID);
+		}
+		/// <summary>
+		/// Surrender, win, lose and draw carry no arguments. The message holds only the ID, so the
+		/// ID alone carries the meaning.
+		/// </summary>
+		public bool P2PSurrender(HostID remote, RmiContext rmiContext)
+		{
+			Message msg = new Message();
+            msg.SimplePacketMode = base.core.IsSimplePacketMode();
+			RmiID RmiID = (RmiID)7003;
+			msg.Write(RmiID);
+			return RmiSend(new HostID[1] { remote }, rmiContext, msg, RmiName_P2PSurrender, RmiID);
+		}
+		public bool P2PSurrender(HostID[] remotes, RmiContext rmiContext)
+		{
+			Message msg = new Message();
+            msg.SimplePacketMode = base.core.IsSimplePacketMode();
+			RmiID RmiID = (RmiID)7003;
+			msg.Write(RmiID);
+			return RmiSend(remotes, rmiContext, msg, RmiName_P2PSurrender, RmiID);
+		}
+		public bool P2PBehaviour(HostID remote, RmiContext rmiContext, Command com)
+		{
+			Message msg = new Message();
+            msg.SimplePacketMode = base.core.IsSimplePacketMode();
+			RmiID RmiID = (RmiID)7004;
+			msg.Write(RmiID);
+			MarshalerCS.Write(msg, com);
+			return RmiSend(new HostID[1] { remote }, rmiContext, msg, RmiName_P2PBehaviour, RmiID);
+		}
+		public bool P2PBehaviour(HostID[] remotes, RmiContext rmiContext, Command com)
+		{
+			Message msg = new Message();
+            msg.SimplePacketMode = base.core.IsSimplePacketMode();
+			RmiID RmiID = (RmiID)7004;
+			msg.Write(RmiID);
+			MarshalerCS.Write(msg, com);
+			return RmiSend(remotes, rmiContext, msg, RmiName_P2PBehaviour, RmiID);
+		}
+		public bool P2PWin(HostID remote, RmiContext rmiContext)
+		{
+			Message msg = new Message();
+            msg.SimplePacketMode = base.core.IsSimplePacketMode();
+			RmiID RmiID = (RmiID)7005;
+			msg.Write(RmiID);
+			return RmiSend(new HostID[1] { remote }, rmiContext, msg, RmiName_P2PWin, RmiID);
+		}
+		public bool P2PWin(HostID[] remotes, RmiContext rmiContext)
+		{
+			Message msg = new Message();
+            msg.SimplePacketMode = base.core.IsSimplePacketMode();
+			RmiID RmiID = (RmiID)7005;
+			msg.Write(RmiID);
+			return RmiSend(remotes, rmiContext, msg, RmiName_P2PWin, RmiID);
+		}
+		public bool P2PLose(HostID remote, RmiContext rmiContext)
+		{
+			Message msg = new Message();
+            msg.SimplePacketMode = base.core.IsSimplePacketMode();
+			RmiID RmiID = (RmiID)7006;
+			msg.Write(RmiID);
+			return RmiSend(new HostID[1] { remote }, rmiContext, msg, RmiName_P2PLose, RmiID);
+		}
+		public bool P2PLose(HostID[] remotes, RmiContext rmiContext)
+		{
+			Message msg = new Message();
+            msg.SimplePacketMode = base.core.IsSimplePacketMode();
+			RmiID RmiID = (RmiID)7006;
+			msg.Write(RmiID);
+			return RmiSend(remotes, rmiContext, msg, RmiName_P2PLose, RmiID);
+		}
+		public bool P2PDraw(HostID remote, RmiContext rmiContext)
+		{
+			Message msg = new Message();
+            msg.SimplePacketMode = base.core.IsSimplePacketMode();
+			RmiID RmiID = (RmiID)7007;
+			msg.Write(RmiID);
+			return RmiSend(new HostID[1] { remote }, rmiContext, msg, RmiName_P2PDraw, RmiID);
+		}
+		public bool P2PDraw(HostID[] remotes, RmiContext rmiContext)
+		{
+			Message msg = new Message();
+            msg.SimplePacketMode = base.core.IsSimplePacketMode();
+			RmiID RmiID = (RmiID)7007;
+			msg.Write(RmiID);
+			return RmiSend(remotes, rmiContext, msg, RmiName_P2PDraw, RmiID);
+		}
+		public override RmiID[] GetRmiIDList()
+		{
+			return Common.RmiIDList;
+		}
+	}
+}
