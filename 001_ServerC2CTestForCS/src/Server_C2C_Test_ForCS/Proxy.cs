@@ -1,5 +1,4 @@
 using Nettention.Proud;
-using Poketmon;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -50,7 +49,7 @@ namespace Server_C2C_Test_ForCS
 		/// The team list is written with MarshalerCS, and the Stub reads it with MarshalerCS.Read
 		/// into the same type, so both sides must agree on its layout.
 		/// </summary>
-		public bool P2PFirstSync(HostID remote, RmiContext rmiContext, List<Poketmon.Poketmon> lsPoket)
+		public bool P2PFirstSync(HostID remote, RmiContext rmiContext, List<Poketmon> lsPoket)
 		{
 			Message msg = new Message();
             msg.SimplePacketMode = base.core.IsSimplePacketMode();
@@ -59,7 +58,7 @@ namespace Server_C2C_Test_ForCS
 			MarshalerCS.Write(msg, lsPoket);
 			return RmiSend(new HostID[1] { remote }, rmiContext, msg, RmiName_P2PFirstSync, RmiID);
 		}
-		public bool P2PFirstSync(HostID[] remotes, RmiContext rmiContext, List<Poketmon.Poketmon> lsPoket)
+		public bool P2PFirstSync(HostID[] remotes, RmiContext rmiContext, List<Poketmon> lsPoket)
 		{
 			Message msg = new Message();
             msg.SimplePacketMode = base.core.IsSimplePacketMode();

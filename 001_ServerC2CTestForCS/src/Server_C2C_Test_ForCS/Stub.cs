@@ -1,5 +1,4 @@
 using Nettention.Proud;
-using Poketmon;
 using System.Collections.Generic;
 
 namespace Server_C2C_Test_ForCS
@@ -20,7 +19,7 @@ namespace Server_C2C_Test_ForCS
 		private const string RmiName_P2PDraw = "P2PDraw";
 		private const string RmiName_First = "qoo";
 		public delegate bool qooDelegate(HostID remote, RmiContext rmiContext, string test);
-		public delegate bool P2PFirstSyncDelegate(HostID remote, RmiContext rmiContext, List<Poketmon.Poketmon> lsPoket);
+		public delegate bool P2PFirstSyncDelegate(HostID remote, RmiContext rmiContext, List<Poketmon> lsPoket);
 		public delegate bool P2PSurrenderDelegate(HostID remote, RmiContext rmiContext);
 		public delegate bool P2PBehaviourDelegate(HostID remote, RmiContext rmiContext, Command com);
 		public delegate bool P2PWinDelegate(HostID remote, RmiContext rmiContext);
@@ -40,7 +39,7 @@ namespace Server_C2C_Test_ForCS
         /// </summary>
         public qooDelegate qoo = new qooDelegate((HostID remote, RmiContext rmiContext, string test) => { return false; });
 
-        public P2PFirstSyncDelegate P2PFirstSync = new P2PFirstSyncDelegate((HostID remote, RmiContext rmiContext, List<Poketmon.Poketmon> lsPoket) => { return false; });
+        public P2PFirstSyncDelegate P2PFirstSync = new P2PFirstSyncDelegate((HostID remote, RmiContext rmiContext, List<Poketmon> lsPoket) => { return false; });
 
         public P2PSurrenderDelegate P2PSurrender = new P2PSurrenderDelegate((HostID remote, RmiContext rmiContext) => { return false; });
 
@@ -141,7 +140,7 @@ namespace Server_C2C_Test_ForCS
 				rmiContext.hostTag = hostTag;
                 rmiContext.encryptMode = pa.EncryptMode;
                 rmiContext.compressMode = pa.CompressMode;
-				List<Poketmon.Poketmon> lsPoket;
+				List<Poketmon> lsPoket;
 				// Reads with MarshalerCS, mirroring the Proxy's MarshalerCS.Write for the team
 				// list.
 				MarshalerCS.Read(msg, out lsPoket);

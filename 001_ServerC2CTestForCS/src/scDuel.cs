@@ -1,0 +1,8 @@
+public class scDuel {
+
+	public enum GameResultState {
+		Win,
+		Lose,
+		Draw,
+	}
+}
