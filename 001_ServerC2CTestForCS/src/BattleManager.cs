@@ -55,6 +55,7 @@ public class BattleManager : MonoBehaviour {
 
 		ChangePkmon (0, true);
 		ChangePkmon (10, true);
+		ActionManager.Instance.isPlay = true;
 
 		if (!UserInfo.instance.isOffline) {
 			labelUserID.text = UserInfo.instance.enemyname;

@@ -15,6 +15,6 @@ public class scGameInitializeInvoker : MonoBehaviour {
 			return;
 		}
 		initialized = true;
-		
+		DataManager.Initalize ();
 	}
 }
