@@ -29,6 +29,9 @@ namespace Nettention.Proud
 			StartThread(() => Accept(started));
 		}
 
+		// A new HostID for a group of clients, counted with the clients' own.
+		public HostID CreateP2PGroup() => (HostID)Interlocked.Increment(ref lastHostID);
+
 		public void Stop()
 		{
 			if (listener != null)
