@@ -110,7 +110,7 @@ public class DuelServer
 			mOpponents.Remove(host);
 			mOpponents.Remove(opponent);
 			mS2CProxy.YouWinBecauseOpponentDisconnect(opponent, RmiContext.ReliableSend);
-			Log(opponent + " wins: its opponent left");
+			Log("told " + opponent + " that its opponent left");
 		}
 		Log(host + " left");
 	}
