@@ -37,7 +37,8 @@ namespace UnityEngine
 			frameCount++;
 			Time.deltaTime = deltaTime;
 			Time.time += deltaTime;
-			foreach (MonoBehaviour b in Behaviours())
+			List<MonoBehaviour> behaviours = Behaviours();
+			foreach (MonoBehaviour b in behaviours)
 			{
 				if (b.started || !Runs(b))
 					continue;
@@ -46,7 +47,7 @@ namespace UnityEngine
 				if (start != null)
 					StartCoroutine(b, start, null);
 			}
-			foreach (MonoBehaviour b in Behaviours())
+			foreach (MonoBehaviour b in behaviours)
 				if (b.started && Runs(b))
 					Invoke(b, FindMethod(b.GetType(), "Update"), null);
 			foreach (Routine r in routines.ToArray())
@@ -205,8 +206,6 @@ namespace UnityEngine
 
 		// A template for a loaded prefab or a placeholder: inactive, outside the scene.
 		internal static GameObject Template(string name) { return new GameObject(name, false); }
-
-		internal static IEnumerable<GameObject> Objects() { return objects.ToArray(); }
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator body, string method)
 		{

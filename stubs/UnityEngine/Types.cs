@@ -107,7 +107,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				foreach (GameObject go in Engine.Objects())
+				foreach (GameObject go in Engine.objects)
 				{
 					Camera c = go.GetComponent<Camera>();
 					if (c && c.enabled && go.activeInHierarchy)
@@ -143,15 +143,13 @@ namespace UnityEngine
 				return null;
 			else if (typeof(Component).IsAssignableFrom(systemTypeInstance))
 				template = Engine.Template(path);
-			else if (systemTypeInstance == typeof(GameObject))
-				return Engine.Template(path);
 			else
 			{
 				Object placeholder = (Object)Activator.CreateInstance(systemTypeInstance, true);
 				placeholder.name = path;
 				return placeholder;
 			}
-			if (systemTypeInstance == null || systemTypeInstance == typeof(GameObject))
+			if (systemTypeInstance == null)
 				return template;
 			return template.GetComponent(systemTypeInstance) ?? template.AddRaw(systemTypeInstance);
 		}
