@@ -7,16 +7,20 @@ using Xunit;
 // Waits, pumping what must be pumped, until a condition holds; fails after a few seconds.
 static class Net
 {
-	public static void Until(Func<bool> condition, params NetCore[] cores)
+	public static void Until(Func<bool> condition, System.Action pump, int milliseconds)
 	{
 		Stopwatch clock = Stopwatch.StartNew();
 		while (!condition())
 		{
-			Assert.True(clock.ElapsedMilliseconds < 5000, "timed out");
-			foreach (NetCore core in cores)
-				core.FrameMove();
-			Thread.Sleep(5);
+			Assert.True(clock.ElapsedMilliseconds < milliseconds, "timed out");
+			pump();
+			Thread.Sleep(2);
 		}
+	}
+
+	public static void Until(Func<bool> condition, params NetCore[] cores)
+	{
+		Until(condition, () => Array.ForEach(cores, core => core.FrameMove()), 5000);
 	}
 
 	public static NetClient Connect(NetServer server)

@@ -9,9 +9,7 @@ public class OnlineJobTests
 {
 	static void OnlineGame(string user, DuelServer server)
 	{
-		Play.Start("pre_matching");
-		Play.Send("scCommunicateWithAndroid SetPokemonsStr " + user);
-		Play.Frames(1);
+		Play.HandOver(user);
 		ProudNetClient.scProudNetClient.Instance.serverPort = server.Port;
 	}
 

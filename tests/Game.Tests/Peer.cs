@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using System.Threading;
 using Nettention.Proud;
-using Xunit;
 
 // A second player speaking the generated RMIs over its own NetClient, beside a DuelServer on loopback.
 class Peer
@@ -62,16 +60,13 @@ static class Online
 	// Pumps the server, the peers and the game's frames until the condition holds.
 	public static void Until(System.Func<bool> condition, DuelServer server, params Peer[] peers)
 	{
-		System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
-		while (!condition())
+		Net.Until(condition, () =>
 		{
-			Assert.True(clock.ElapsedMilliseconds < 15000, "not reached");
 			server.FrameMove();
 			foreach (Peer peer in peers)
 				peer.client.FrameMove();
 			UnityEngine.Engine.RunFrame(Play.Delta);
-			Thread.Sleep(2);
-		}
+		}, 15000);
 	}
 
 	// A short while in which nothing more is expected to come.

@@ -36,12 +36,19 @@ static class Play
 		Frames(1);
 	}
 
-	// Offline from pre_matching to the battle's first frame.
-	public static void Battle(string user)
+	// From pre_matching, the app hands over the user string; the next scene loads.
+	public static void HandOver(string user)
 	{
 		Start("pre_matching");
 		Send("scCommunicateWithAndroid SetPokemonsStr " + user);
-		Frames(2);
+		Frames(1);
+	}
+
+	// Offline from pre_matching to the battle's first frame.
+	public static void Battle(string user)
+	{
+		HandOver(user);
+		Frames(1);
 		Assert.NotNull(BattleManager.Instance);
 	}
 
