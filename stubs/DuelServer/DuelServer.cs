@@ -43,7 +43,6 @@ public class DuelServer
 		mServer.AttachStub(mC2SStub);
 		mServer.AttachProxy(mS2CProxy);
 		mC2SStub.ServiceRequestDuel = ServiceRequestDuel;
-		mC2SStub.ServiceCancelDuelQueue = ServiceCancelDuelQueue;
 		mServer.ClientJoinHandler = host => Log(host + " joined");
 		mServer.ClientLeaveHandler = ClientLeave;
 		mServer.Start(port);
@@ -91,14 +90,6 @@ public class DuelServer
 		mS2CProxy.MatchP2P(a.host, RmiContext.ReliableSend, group, duel.DuelID, b.host, duel.Opponent.InstanceID, seed);
 		mS2CProxy.MatchP2P(b.host, RmiContext.ReliableSend, group, duel.DuelID, a.host, duel.Challenger.InstanceID, seed);
 		Log("duel " + duel.DuelID + ": " + duel.Challenger.InstanceID + " against " + duel.Opponent.InstanceID);
-	}
-
-	bool ServiceCancelDuelQueue(HostID remote, RmiContext rmiContext, int serviceid, string my_uuid)
-	{
-		int removed = mQueue.RemoveAll(w => w.host == remote && w.request.InstanceID == my_uuid);
-		mS2CProxy.ServiceCancelDuelQueue(remote, RmiContext.ReliableSend, serviceid, true);
-		Log(my_uuid + (removed > 0 ? " left the queue" : " was not in the queue"));
-		return true;
 	}
 
 	void ClientLeave(HostID host)

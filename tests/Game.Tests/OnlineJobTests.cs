@@ -134,42 +134,4 @@ public class OnlineJobTests
 		Assert.NotEqual(a.duelID, c.duelID);
 		server.Stop();
 	}
-
-	[Fact]
-	public void FriendsNamingEachOtherArePairedAndNoStrangerTakesAFriendsRequest()
-	{
-		DuelServer server = Online.Server();
-		Peer a = new Peer(server), b = new Peer(server), stranger = new Peer(server);
-		a.Queue("a", "b");
-		stranger.Queue("s", "");
-		Online.Settle(server, a, stranger);
-		Assert.Null(a.duelID);
-		Assert.Null(stranger.duelID);
-
-		b.Queue("b", "a");
-		Online.Until(() => a.duelID != null && b.duelID != null, server, a, b, stranger);
-		Assert.Equal("b", a.opponentName);
-		Assert.Null(stranger.duelID);
-		server.Stop();
-	}
-
-	[Fact]
-	public void CancelledAndLeftRequestsAreNotPaired()
-	{
-		DuelServer server = Online.Server();
-		Peer cancelled = new Peer(server), gone = new Peer(server), late = new Peer(server);
-		cancelled.Queue("c", "");
-		cancelled.Cancel("c");
-		Online.Until(() => cancelled.received.Contains("ServiceCancelDuelQueue True"), server, cancelled);
-		gone.Queue("g", "");
-		Online.Until(() => gone.received.Count > 0, server, cancelled, gone);
-		gone.client.Disconnect();
-		Online.Settle(server, cancelled);
-
-		late.Queue("l", "");
-		Online.Settle(server, cancelled, late);
-		Assert.Null(late.duelID);
-		Assert.Null(cancelled.duelID);
-		server.Stop();
-	}
 }

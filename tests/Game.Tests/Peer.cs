@@ -25,7 +25,6 @@ class Peer
 		client.AttachProxy(c2c);
 		client.AttachStub(fromPeer);
 		s2c.ServiceRequestDuel = (remote, context, serviceid, succeeded) => Got("ServiceRequestDuel " + succeeded);
-		s2c.ServiceCancelDuelQueue = (remote, context, serviceid, succeeded) => Got("ServiceCancelDuelQueue " + succeeded);
 		s2c.YouWinBecauseOpponentDisconnect = (remote, context) => Got("YouWinBecauseOpponentDisconnect");
 		s2c.MatchP2P = (remote, context, group, duel, oppo, oppoName, randomSeed) =>
 		{
@@ -51,8 +50,6 @@ class Peer
 	}
 
 	public void Queue(string me, string wanna) { c2s.ServiceRequestDuel(HostID.HostID_Server, RmiContext.ReliableSend, 0, me, "kr", 9, wanna); }
-
-	public void Cancel(string me) { c2s.ServiceCancelDuelQueue(HostID.HostID_Server, RmiContext.ReliableSend, 0, me); }
 }
 
 static class Online
