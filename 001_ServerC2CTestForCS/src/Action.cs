@@ -25,8 +25,8 @@ public class QMove : Action {
 		int attack = pkmon.attack;
 		int defense = target.defense;
 		float stab = (pkmon.type1 == qtype || pkmon.type2 == qtype) ? 1.25f : 1f;
-		float atk_effective = DataManager.GetEffectiveness(pkmon.type1, target.type1) * DataManager.GetEffectiveness(pkmon.type1, target.type2);
-		float def_effective = DataManager.GetEffectiveness(pkmon.type2, target.type1) * DataManager.GetEffectiveness(pkmon.type2, target.type2);
+		float atk_effective = DataManager.GetEffectiveness(qtype, target.type1);
+		float def_effective = DataManager.GetEffectiveness(qtype, target.type2);
 
 		int hitdamage = (int) Mathf.Floor(0.5f * qpower * ((float)attack / (float)defense) * stab * atk_effective * def_effective)+1;
 		int origHP = target.hp;

@@ -12,8 +12,8 @@ public class CMove : Action {
 		int D = enemy.defense;
 
 		float STAB = (pkmon.type1 == type || pkmon.type2 == type) ? 1.25f : 1.0f;
-		float TYPE1 = DataManager.GetEffectiveness(pkmon.type1,enemy.type1) * DataManager.GetEffectiveness(pkmon.type1, enemy.type2);
-		float TYPE2 = DataManager.GetEffectiveness(pkmon.type2,enemy.type1) * DataManager.GetEffectiveness(pkmon.type2, enemy.type2);
+		float TYPE1 = DataManager.GetEffectiveness(type,enemy.type1);
+		float TYPE2 = DataManager.GetEffectiveness(type,enemy.type2);
 
 		double critper = double.Parse(DataManager.CMoveData.GetData(pkmon.cmove,"Crit%"));
 		float Critical = (BattleManager.Instance.random.NextDouble() <= critper) ? 2.0f : 1.0f;

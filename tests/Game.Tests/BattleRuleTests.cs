@@ -28,33 +28,35 @@ public class BattleRuleTests
 		return p;
 	}
 
-	[Fact]
-	public void QuickMoveDealsStabAndTypeEffectivenessAndGainsEnergy()
+	[Theory]
+	[InlineData("ice", "")]
+	[InlineData("water", "ice")]
+	public void QuickMoveDealsStabAndTypeEffectivenessAndGainsEnergy(string type1, string type2)
 	{
 		StoppedBattle();
-		Poketmon attacker = Fighter(0, 20, 50, "ice", "");
+		Poketmon attacker = Fighter(0, 20, 50, type1, type2);
 		Poketmon target = Fighter(10, 50, 10, "grass", "flying");
 		attacker.qmove = "Ice Shard";
 		new QMove { pkmon = attacker }.Execute();
-		// 0.5 * 15 * 20/10 * 1.25 (STAB) * 1.25 * 1.25 (ice on grass and on flying), floored, plus one
+		// 0.5 * 15 * 20/10 * 1.25 (STAB) * 1.25 * 1.25 (the move's ice on grass and on flying, whatever the attacker's types), floored, plus one
 		Assert.Equal(200 - 30, target.hp);
 		Assert.Equal(12, attacker.ep);
 		Assert.Contains("[0000FF]효과가 굉장했다![-]", Play.Output.ToString());
 	}
 
 	[Theory]
-	[InlineData(0.0, 89, true)]
-	[InlineData(0.99, 45, false)]
-	public void ChargedMoveDoublesOnACriticalHit(double roll, int damage, bool critical)
+	[InlineData(0.0, 89, true, "normal")]
+	[InlineData(0.99, 45, false, "fighting")]
+	public void ChargedMoveDoublesOnACriticalHit(double roll, int damage, bool critical, string type)
 	{
 		StoppedBattle();
 		BattleManager.Instance.random = new FixedRandom(roll);
-		Poketmon attacker = Fighter(10, 20, 50, "normal", "");
+		Poketmon attacker = Fighter(10, 20, 50, type, "");
 		Poketmon target = Fighter(0, 50, 10, "rock", "");
 		attacker.cmove = "Sludge Bomb";
 		attacker.casting = true;
 		new CMove { pkmon = attacker }.Execute();
-		// 0.5 * 55 * 20/10, no STAB, 0.8 for normal on rock, times 2 on a critical hit
+		// 0.5 * 55 * 20/10, no STAB, 0.8 for the move's poison on rock, times 2 on a critical hit
 		Assert.Equal(200 - damage, target.hp);
 		Assert.False(attacker.casting);
 		Assert.Equal(critical, Play.Output.ToString().Contains("[FF0000]효과가 별로인 듯하다... 급소에 맞았다![-]"));
