@@ -41,6 +41,10 @@ public class UIPoketmon : MonoBehaviour {
         mList.Add(this);
     }
 
+    void OnDestroy() {
+        mList.Remove(this);
+    }
+
     void UpdateUI() {
         UpdatePkmon();
     }

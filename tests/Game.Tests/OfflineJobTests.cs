@@ -121,6 +121,7 @@ public class OfflineJobTests
 		Assert.NotNull(Shown(nextScene));
 		Assert.True(Play.Called(appCall));
 		Assert.True(UserInfo.instance == null);
+		Assert.Empty((List<UIPoketmon>)typeof(UIPoketmon).GetField("mList", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));
 	}
 
 	[Fact]
