@@ -26,7 +26,7 @@ public class AnDataTable
         {
             return false;
         }
-        ParsingDataTable(reader.ReadToEnd());
+        using (reader) ParsingDataTable(reader.ReadToEnd());
         
         return true;
     }

@@ -143,7 +143,7 @@ public class UIPoketmon : MonoBehaviour {
         }
 
         if (labelEP) {
-            if (pkmon.ep == pkmon.maxep) {
+            if (pkmon.ep >= pkmon.maxep) {
                 labelEP.text = string.Format("{0} / {1}", maxep, maxep);
             } else {
                 labelEP.text = string.Format("{0} / {1}", (pkmon.ep % maxep), maxep);
