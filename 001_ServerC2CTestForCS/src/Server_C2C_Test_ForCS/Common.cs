@@ -25,13 +25,13 @@ namespace Server_C2C_Test_ForCS
         // RmiID 리스트(이 만큼은 반드시 포워드 시켜야 한다)
         public static RmiID[] RmiIDList = new RmiID[]
         {
-            (RmiID)qoo,
-            (RmiID)P2PFirstSync,
-            (RmiID)P2PSurrender,
-            (RmiID)P2PBehaviour,
-            (RmiID)P2PWin,
-            (RmiID)P2PLose,
-            (RmiID)P2PDraw
+            qoo,
+            P2PFirstSync,
+            P2PSurrender,
+            P2PBehaviour,
+            P2PWin,
+            P2PLose,
+            P2PDraw
         };
     }
 }

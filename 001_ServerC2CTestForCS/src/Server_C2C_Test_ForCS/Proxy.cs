@@ -26,23 +26,23 @@ namespace Server_C2C_Test_ForCS
             // is set up.
             msg.SimplePacketMode = base.core.IsSimplePacketMode();
 			// The ID is always the first thing in the message, because the receiver switches on it
-			// before reading anything else. 7001 to 7007 here must match the Stub's cases.
-			RmiID RmiID = (RmiID)7001;
-			msg.Write(RmiID);
+			// before reading anything else. The Stub switches on the same Common IDs.
+			RmiID rmiID = Common.qoo;
+			msg.Write(rmiID);
 			Marshaler.Write(msg, test);
 			// The single-remote overload wraps the host in a one-element array and goes through
 			// the same RmiSend path as the multi-remote overload. The result is RmiSend's return
 			// value.
-			return RmiSend(new HostID[1] { remote }, rmiContext, msg, RmiName_qoo, RmiID);
+			return RmiSend(new HostID[1] { remote }, rmiContext, msg, RmiName_qoo, rmiID);
 		}
 		public bool qoo(HostID[] remotes, RmiContext rmiContext, string test)
 		{
 			Message msg = new Message();
             msg.SimplePacketMode = base.core.IsSimplePacketMode();
-			RmiID RmiID = (RmiID)7001;
-			msg.Write(RmiID);
+			RmiID rmiID = Common.qoo;
+			msg.Write(rmiID);
 		    Marshaler.Write(msg, test);
-			return RmiSend(remotes, rmiContext, msg, RmiName_qoo, RmiID);
+			return RmiSend(remotes, rmiContext, msg, RmiName_qoo, rmiID);
 		}
 
 		/// <summary>
@@ -53,19 +53,19 @@ namespace Server_C2C_Test_ForCS
 		{
 			Message msg = new Message();
             msg.SimplePacketMode = base.core.IsSimplePacketMode();
-			RmiID RmiID = (RmiID)7002;
-			msg.Write(RmiID);
+			RmiID rmiID = Common.P2PFirstSync;
+			msg.Write(rmiID);
 			MarshalerCS.Write(msg, lsPoket);
-			return RmiSend(new HostID[1] { remote }, rmiContext, msg, RmiName_P2PFirstSync, RmiID);
+			return RmiSend(new HostID[1] { remote }, rmiContext, msg, RmiName_P2PFirstSync, rmiID);
 		}
 		public bool P2PFirstSync(HostID[] remotes, RmiContext rmiContext, List<Poketmon> lsPoket)
 		{
 			Message msg = new Message();
             msg.SimplePacketMode = base.core.IsSimplePacketMode();
-			RmiID RmiID = (RmiID)7002;
-			msg.Write(RmiID);
+			RmiID rmiID = Common.P2PFirstSync;
+			msg.Write(rmiID);
 			MarshalerCS.Write(msg, lsPoket);
-			return RmiSend(remotes, rmiContext, msg, RmiName_P2PFirstSync, RmiID);
+			return RmiSend(remotes, rmiContext, msg, RmiName_P2PFirstSync, rmiID);
 		}
 		/// <summary>
 		/// Surrender, win, lose and draw carry no arguments. The message holds only the ID, so the
@@ -75,83 +75,83 @@ namespace Server_C2C_Test_ForCS
 		{
 			Message msg = new Message();
             msg.SimplePacketMode = base.core.IsSimplePacketMode();
-			RmiID RmiID = (RmiID)7003;
-			msg.Write(RmiID);
-			return RmiSend(new HostID[1] { remote }, rmiContext, msg, RmiName_P2PSurrender, RmiID);
+			RmiID rmiID = Common.P2PSurrender;
+			msg.Write(rmiID);
+			return RmiSend(new HostID[1] { remote }, rmiContext, msg, RmiName_P2PSurrender, rmiID);
 		}
 		public bool P2PSurrender(HostID[] remotes, RmiContext rmiContext)
 		{
 			Message msg = new Message();
             msg.SimplePacketMode = base.core.IsSimplePacketMode();
-			RmiID RmiID = (RmiID)7003;
-			msg.Write(RmiID);
-			return RmiSend(remotes, rmiContext, msg, RmiName_P2PSurrender, RmiID);
+			RmiID rmiID = Common.P2PSurrender;
+			msg.Write(rmiID);
+			return RmiSend(remotes, rmiContext, msg, RmiName_P2PSurrender, rmiID);
 		}
 		public bool P2PBehaviour(HostID remote, RmiContext rmiContext, Command com)
 		{
 			Message msg = new Message();
             msg.SimplePacketMode = base.core.IsSimplePacketMode();
-			RmiID RmiID = (RmiID)7004;
-			msg.Write(RmiID);
+			RmiID rmiID = Common.P2PBehaviour;
+			msg.Write(rmiID);
 			MarshalerCS.Write(msg, com);
-			return RmiSend(new HostID[1] { remote }, rmiContext, msg, RmiName_P2PBehaviour, RmiID);
+			return RmiSend(new HostID[1] { remote }, rmiContext, msg, RmiName_P2PBehaviour, rmiID);
 		}
 		public bool P2PBehaviour(HostID[] remotes, RmiContext rmiContext, Command com)
 		{
 			Message msg = new Message();
             msg.SimplePacketMode = base.core.IsSimplePacketMode();
-			RmiID RmiID = (RmiID)7004;
-			msg.Write(RmiID);
+			RmiID rmiID = Common.P2PBehaviour;
+			msg.Write(rmiID);
 			MarshalerCS.Write(msg, com);
-			return RmiSend(remotes, rmiContext, msg, RmiName_P2PBehaviour, RmiID);
+			return RmiSend(remotes, rmiContext, msg, RmiName_P2PBehaviour, rmiID);
 		}
 		public bool P2PWin(HostID remote, RmiContext rmiContext)
 		{
 			Message msg = new Message();
             msg.SimplePacketMode = base.core.IsSimplePacketMode();
-			RmiID RmiID = (RmiID)7005;
-			msg.Write(RmiID);
-			return RmiSend(new HostID[1] { remote }, rmiContext, msg, RmiName_P2PWin, RmiID);
+			RmiID rmiID = Common.P2PWin;
+			msg.Write(rmiID);
+			return RmiSend(new HostID[1] { remote }, rmiContext, msg, RmiName_P2PWin, rmiID);
 		}
 		public bool P2PWin(HostID[] remotes, RmiContext rmiContext)
 		{
 			Message msg = new Message();
             msg.SimplePacketMode = base.core.IsSimplePacketMode();
-			RmiID RmiID = (RmiID)7005;
-			msg.Write(RmiID);
-			return RmiSend(remotes, rmiContext, msg, RmiName_P2PWin, RmiID);
+			RmiID rmiID = Common.P2PWin;
+			msg.Write(rmiID);
+			return RmiSend(remotes, rmiContext, msg, RmiName_P2PWin, rmiID);
 		}
 		public bool P2PLose(HostID remote, RmiContext rmiContext)
 		{
 			Message msg = new Message();
             msg.SimplePacketMode = base.core.IsSimplePacketMode();
-			RmiID RmiID = (RmiID)7006;
-			msg.Write(RmiID);
-			return RmiSend(new HostID[1] { remote }, rmiContext, msg, RmiName_P2PLose, RmiID);
+			RmiID rmiID = Common.P2PLose;
+			msg.Write(rmiID);
+			return RmiSend(new HostID[1] { remote }, rmiContext, msg, RmiName_P2PLose, rmiID);
 		}
 		public bool P2PLose(HostID[] remotes, RmiContext rmiContext)
 		{
 			Message msg = new Message();
             msg.SimplePacketMode = base.core.IsSimplePacketMode();
-			RmiID RmiID = (RmiID)7006;
-			msg.Write(RmiID);
-			return RmiSend(remotes, rmiContext, msg, RmiName_P2PLose, RmiID);
+			RmiID rmiID = Common.P2PLose;
+			msg.Write(rmiID);
+			return RmiSend(remotes, rmiContext, msg, RmiName_P2PLose, rmiID);
 		}
 		public bool P2PDraw(HostID remote, RmiContext rmiContext)
 		{
 			Message msg = new Message();
             msg.SimplePacketMode = base.core.IsSimplePacketMode();
-			RmiID RmiID = (RmiID)7007;
-			msg.Write(RmiID);
-			return RmiSend(new HostID[1] { remote }, rmiContext, msg, RmiName_P2PDraw, RmiID);
+			RmiID rmiID = Common.P2PDraw;
+			msg.Write(rmiID);
+			return RmiSend(new HostID[1] { remote }, rmiContext, msg, RmiName_P2PDraw, rmiID);
 		}
 		public bool P2PDraw(HostID[] remotes, RmiContext rmiContext)
 		{
 			Message msg = new Message();
             msg.SimplePacketMode = base.core.IsSimplePacketMode();
-			RmiID RmiID = (RmiID)7007;
-			msg.Write(RmiID);
-			return RmiSend(remotes, rmiContext, msg, RmiName_P2PDraw, RmiID);
+			RmiID rmiID = Common.P2PDraw;
+			msg.Write(rmiID);
+			return RmiSend(remotes, rmiContext, msg, RmiName_P2PDraw, rmiID);
 		}
 		public override RmiID[] GetRmiIDList()
 		{

@@ -68,7 +68,7 @@ namespace Server_C2C_Test_ForCS
 			// Saved so the message can be handed back unread if the ID can't be read or isn't one
 			// of ours.
 			int readOffsetOrg = msg.ReadOffset;
-			RmiID rmiID = (RmiID)0;
+			RmiID rmiID = RmiID.RmiID_None;
 			// The message is too short to hold an ID, so rewind and decline it.
 			if (!msg.Read(out rmiID))
 			{
@@ -77,7 +77,7 @@ namespace Server_C2C_Test_ForCS
 			}
 			switch (rmiID)
 			{
-			case (RmiID)7001:
+			case Common.qoo:
 			{
 				// The context passes on the sender, relay flag, host tag, and encryption and
 				// compression modes, so the handler can see how the message arrived.
@@ -112,7 +112,7 @@ namespace Server_C2C_Test_ForCS
 				// The start time is taken right before the handler, so elapsedTime covers only the
 				// handler call in milliseconds. For example, a start of 1000 and an end of 1012
 				// gives 12.
-				long ElapsedTimeMs = PreciseCurrentTime.GetTimeMs();
+				long startTimeMs = PreciseCurrentTime.GetTimeMs();
 				bool ret = qoo(remote, rmiContext, test);
 				// A false return only logs a warning. The message still counts as handled, and the
 				// method returns true.
@@ -127,12 +127,12 @@ namespace Server_C2C_Test_ForCS
 					summary.rmiName = RmiName_qoo;
 					summary.hostID = remote;
 					summary.hostTag = hostTag;
-					summary.elapsedTime = PreciseCurrentTime.GetTimeMs() - ElapsedTimeMs;
+					summary.elapsedTime = PreciseCurrentTime.GetTimeMs() - startTimeMs;
 					AfterRmiInvocation(summary);
 				}
 				break;
 			}
-			case (RmiID)7002:
+			case Common.P2PFirstSync:
 			{
 				RmiContext rmiContext = new RmiContext();
 				rmiContext.sentFrom = pa.RemoteHostID;
@@ -162,7 +162,7 @@ namespace Server_C2C_Test_ForCS
 					summary.hostTag = hostTag;
 					BeforeRmiInvocation(summary);
 				}
-				long ElapsedTimeMs = PreciseCurrentTime.GetTimeMs();
+				long startTimeMs = PreciseCurrentTime.GetTimeMs();
 				bool ret = P2PFirstSync(remote, rmiContext, lsPoket);
 				if (!ret)
 				{
@@ -175,12 +175,12 @@ namespace Server_C2C_Test_ForCS
 					summary.rmiName = RmiName_P2PFirstSync;
 					summary.hostID = remote;
 					summary.hostTag = hostTag;
-					summary.elapsedTime = PreciseCurrentTime.GetTimeMs() - ElapsedTimeMs;
+					summary.elapsedTime = PreciseCurrentTime.GetTimeMs() - startTimeMs;
 					AfterRmiInvocation(summary);
 				}
 				break;
 			}
-			case (RmiID)7003:
+			case Common.P2PSurrender:
 			{
 				RmiContext rmiContext = new RmiContext();
 				rmiContext.sentFrom = pa.RemoteHostID;
@@ -205,7 +205,7 @@ namespace Server_C2C_Test_ForCS
 					summary.hostTag = hostTag;
 					BeforeRmiInvocation(summary);
 				}
-				long ElapsedTimeMs = PreciseCurrentTime.GetTimeMs();
+				long startTimeMs = PreciseCurrentTime.GetTimeMs();
 				bool ret = P2PSurrender(remote, rmiContext);
 				if (!ret)
 				{
@@ -218,12 +218,12 @@ namespace Server_C2C_Test_ForCS
 					summary.rmiName = RmiName_P2PSurrender;
 					summary.hostID = remote;
 					summary.hostTag = hostTag;
-					summary.elapsedTime = PreciseCurrentTime.GetTimeMs() - ElapsedTimeMs;
+					summary.elapsedTime = PreciseCurrentTime.GetTimeMs() - startTimeMs;
 					AfterRmiInvocation(summary);
 				}
 				break;
 			}
-			case (RmiID)7004:
+			case Common.P2PBehaviour:
 			{
 				RmiContext rmiContext = new RmiContext();
 				rmiContext.sentFrom = pa.RemoteHostID;
@@ -250,7 +250,7 @@ namespace Server_C2C_Test_ForCS
 					summary.hostTag = hostTag;
 					BeforeRmiInvocation(summary);
 				}
-				long ElapsedTimeMs = PreciseCurrentTime.GetTimeMs();
+				long startTimeMs = PreciseCurrentTime.GetTimeMs();
 				bool ret = P2PBehaviour(remote, rmiContext, com);
 				if (!ret)
 				{
@@ -263,12 +263,12 @@ namespace Server_C2C_Test_ForCS
 					summary.rmiName = RmiName_P2PBehaviour;
 					summary.hostID = remote;
 					summary.hostTag = hostTag;
-					summary.elapsedTime = PreciseCurrentTime.GetTimeMs() - ElapsedTimeMs;
+					summary.elapsedTime = PreciseCurrentTime.GetTimeMs() - startTimeMs;
 					AfterRmiInvocation(summary);
 				}
 				break;
 			}
-			case (RmiID)7005:
+			case Common.P2PWin:
 			{
 				RmiContext rmiContext = new RmiContext();
 				rmiContext.sentFrom = pa.RemoteHostID;
@@ -291,7 +291,7 @@ namespace Server_C2C_Test_ForCS
 					summary.hostTag = hostTag;
 					BeforeRmiInvocation(summary);
 				}
-				long ElapsedTimeMs = PreciseCurrentTime.GetTimeMs();
+				long startTimeMs = PreciseCurrentTime.GetTimeMs();
 				bool ret = P2PWin(remote, rmiContext);
 				if (!ret)
 				{
@@ -304,12 +304,12 @@ namespace Server_C2C_Test_ForCS
 					summary.rmiName = RmiName_P2PWin;
 					summary.hostID = remote;
 					summary.hostTag = hostTag;
-					summary.elapsedTime = PreciseCurrentTime.GetTimeMs() - ElapsedTimeMs;
+					summary.elapsedTime = PreciseCurrentTime.GetTimeMs() - startTimeMs;
 					AfterRmiInvocation(summary);
 				}
 				break;
 			}
-			case (RmiID)7006:
+			case Common.P2PLose:
 			{
 				RmiContext rmiContext = new RmiContext();
 				rmiContext.sentFrom = pa.RemoteHostID;
@@ -332,7 +332,7 @@ namespace Server_C2C_Test_ForCS
 					summary.hostTag = hostTag;
 					BeforeRmiInvocation(summary);
 				}
-				long ElapsedTimeMs = PreciseCurrentTime.GetTimeMs();
+				long startTimeMs = PreciseCurrentTime.GetTimeMs();
 				bool ret = P2PLose(remote, rmiContext);
 				if (!ret)
 				{
@@ -345,12 +345,12 @@ namespace Server_C2C_Test_ForCS
 					summary.rmiName = RmiName_P2PLose;
 					summary.hostID = remote;
 					summary.hostTag = hostTag;
-					summary.elapsedTime = PreciseCurrentTime.GetTimeMs() - ElapsedTimeMs;
+					summary.elapsedTime = PreciseCurrentTime.GetTimeMs() - startTimeMs;
 					AfterRmiInvocation(summary);
 				}
 				break;
 			}
-			case (RmiID)7007:
+			case Common.P2PDraw:
 			{
 				RmiContext rmiContext = new RmiContext();
 				rmiContext.sentFrom = pa.RemoteHostID;
@@ -373,7 +373,7 @@ namespace Server_C2C_Test_ForCS
 					summary.hostTag = hostTag;
 					BeforeRmiInvocation(summary);
 				}
-				long ElapsedTimeMs = PreciseCurrentTime.GetTimeMs();
+				long startTimeMs = PreciseCurrentTime.GetTimeMs();
 				bool ret = P2PDraw(remote, rmiContext);
 				if (!ret)
 				{
@@ -386,7 +386,7 @@ namespace Server_C2C_Test_ForCS
 					summary.rmiName = RmiName_P2PDraw;
 					summary.hostID = remote;
 					summary.hostTag = hostTag;
-					summary.elapsedTime = PreciseCurrentTime.GetTimeMs() - ElapsedTimeMs;
+					summary.elapsedTime = PreciseCurrentTime.GetTimeMs() - startTimeMs;
 					AfterRmiInvocation(summary);
 				}
 				break;
