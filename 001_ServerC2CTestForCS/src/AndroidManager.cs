@@ -83,8 +83,8 @@ public class AndroidManager : MonoBehaviour
 
 	public void InitailzePoketmon() {
 
-		string drinkStr= scCommunicateWithAndroid.lastReceivedString;
-		string[] tokens = drinkStr.Split(new string[] { "/" }, System.StringSplitOptions.None); 
+		string receivedStr= scCommunicateWithAndroid.lastReceivedString;
+		string[] tokens = receivedStr.Split(new string[] { "/" }, System.StringSplitOptions.None); 
 
 		int index = 0;
 
@@ -131,17 +131,16 @@ public class AndroidManager : MonoBehaviour
 	Poketmon ParsingPkmon(string[] split, ref int index) {
 
 		Poketmon p = new Poketmon ();
-		int localindex;
-		p.id = int.Parse (split [localindex = index++]);
-		p.name = split [localindex = index++];
-		p.attack = int.Parse (split [localindex = index++]);
-		p.defense = int.Parse (split [localindex = index++]);
-		p.type1 = split [localindex = index++];
-		p.type2 = split [localindex = index++];
-		p.maxhp = int.Parse (split [localindex = index++]);
+		p.id = int.Parse (split [index++]);
+		p.name = split [index++];
+		p.attack = int.Parse (split [index++]);
+		p.defense = int.Parse (split [index++]);
+		p.type1 = split [index++];
+		p.type2 = split [index++];
+		p.maxhp = int.Parse (split [index++]);
 		p.maxep = 100;
-		p.qmove = split [localindex = index++];
-		p.cmove = split [localindex = index++];
+		p.qmove = split [index++];
+		p.cmove = split [index++];
 
 		p.hp = p.maxhp;
 		p.ep = 0;

@@ -19,7 +19,7 @@ public class MarshalerCS : Marshaler
         if (length < 0 || length > msg.Length - msg.ReadOffset)	// <-- your attack surface.
             throw new Exception();	// it must be blocked by Core before our code is reached.
         a = new Command();
-        int actionint = (int)0;
+        int actionint = 0;
         msg.Read(out actionint);
         // The enum travels as an int, so renumbering ECommand members changes what the peer
         // decodes.
@@ -30,7 +30,7 @@ public class MarshalerCS : Marshaler
     {
         // This leading scalar is read back as length, which Read rejects only when negative or
         // larger than the bytes left.
-        msg.WriteScalar((int)2);
+        msg.WriteScalar(2);
         msg.Write((int)a.action);
         msg.Write(a.changeSlot);
     }
