@@ -33,10 +33,8 @@ public class scGauge : MonoBehaviour {
     float speedratio = 0.03f;
 
     void Update() {
-        // True when HP is unchanged since the last frame; the same holds for the max HP flag
-        // below.
-        bool ischanged_hp = chp == HP;
-        bool ischanged_max_hp = cmaxhp == MaxHP;
+        bool issame_hp = chp == HP;
+        bool issame_max_hp = cmaxhp == MaxHP;
 
         // Compared against last frame's value, so this is true only when HP dropped.
         bool ishp_higher = chp > HP;
@@ -44,11 +42,11 @@ public class scGauge : MonoBehaviour {
         chp = HP;
         cmaxhp = MaxHP;
 
-        if (!ischanged_hp || !ischanged_max_hp) {
+        if (!issame_hp || !issame_max_hp) {
             lb_CurrentHP.text = chp.ToString();
 
             // Shakes the camera only on a drop in HP, never on healing or a max HP change.
-            if (ischanged_hp == false && ishp_higher && CameraShakeWhenDamageDealt) {
+            if (issame_hp == false && ishp_higher && CameraShakeWhenDamageDealt) {
                 StartCoroutine(scCameraShaker.Instance.ShakeVertical(scCameraShaker.CameraType.Main, 0.05f, 0.3f, 0.05f));
             }
         }
