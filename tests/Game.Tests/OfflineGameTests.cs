@@ -5,8 +5,8 @@ using System.Text;
 using UnityEngine;
 using Xunit;
 
-// The jobs that run without the server, each driven as UnityHost joins the scenes.
-public class OfflineJobTests
+// What the game does without the server, each part driven as UnityHost joins the scenes.
+public class OfflineGameTests
 {
 	static GameObject Shown(string name) { return GameObject.Find(name); }
 

@@ -4,8 +4,8 @@ using Nettention.Proud;
 using UnityEngine;
 using Xunit;
 
-// The online jobs: the game as UnityHost joins it, a DuelServer and a second player on loopback.
-public class OnlineJobTests
+// Online play: the game as UnityHost joins it, a DuelServer and a second player on loopback.
+public class OnlineGameTests
 {
 	static void OnlineGame(string user, DuelServer server)
 	{
